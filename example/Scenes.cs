@@ -87,7 +87,7 @@ public static class Scenes
     {
         var b = Obj("BoomCollider", parent: parent);
         Add<CircleCollider2D>(b, c => { c.isTrigger = true; c.radius = 2; });
-        Add<BoomCollider>(b, x => { x.boomDamage = damage; x.endTime = 0.2f; x.boomWav = 10; });
+        Add<BoomCollider>(b, x => { x.boomDamage = damage; x.endTime = 0.05f; x.boomWav = 10; });
         return b;
     }
 
