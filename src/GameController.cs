@@ -9,6 +9,7 @@ public class GameController : MonoBehaviour
     float endingStateCheckTime = 3;
     public bool gameIsPaused;
     public bool createModel;
+    bool wasCreateModel;                //上一帧是否为建模模式
 
     [Header("【关卡信息】")]
     public int levelNum;                //当前关数
@@ -173,9 +174,14 @@ public class GameController : MonoBehaviour
 
             UI_Score.SetActive(true);
             MainButton.SetActive(true);
-            gameIsPaused = false;
+            //离开建模模式时才取消暂停，游戏中的暂停保持不变
+            if (wasCreateModel)
+            {
+                gameIsPaused = false;
+            }
 
         }
+        wasCreateModel = createModel;
 
     }
 
