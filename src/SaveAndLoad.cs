@@ -324,7 +324,8 @@ public class SaveAndLoad : MonoBehaviour
             {
                 string name = gameObject.GetComponent<BasicData>().Name;
                 Vector3 position = gameObject.transform.position;
-                float rotation = gameObject.transform.rotation.eulerAngles.z;
+                //r为顺时针角度：CreateScence按Euler(0, 0, -r)还原
+                float rotation = (360 - gameObject.transform.rotation.eulerAngles.z) % 360;
                 string tag = gameObject.tag;
                 saveString.Append(string.Format("name={0},x={1},y={2},r={3},tag={4};", name, position.x, position.y, rotation, tag));
             }
