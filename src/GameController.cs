@@ -252,7 +252,8 @@ public class GameController : MonoBehaviour
             YouLose.SetActive(false);
             GamePause.SetActive(false);
 
-            if (score>PlayerPrefs.GetInt(levelName))
+            //自定义关卡的levelName即其布局存档名，不在此键下记录分数
+            if (!isCreateScence && score>PlayerPrefs.GetInt(levelName))
             {
                 PlayerPrefs.SetInt(levelName, score);
             }
