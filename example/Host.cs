@@ -34,7 +34,9 @@ public static class Host
         string line;
         while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)
         {
-            string output = Run(line);
+            string output;
+            try { output = Run(line); }
+            catch (Exception e) { output = "error: " + e.Message; }   // the player keeps playing, as a logged exception in Unity
             if (output.Length > 0) Console.WriteLine(output);
         }
     }

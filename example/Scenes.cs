@@ -86,7 +86,7 @@ public static class Scenes
     static GameObject BoomChild(GameObject parent, int damage)
     {
         var b = Obj("BoomCollider", parent: parent);
-        Add<CircleCollider2D>(b, c => { c.isTrigger = true; c.radius = 2; });
+        Add<CircleCollider2D>(b);
         Add<BoomCollider>(b, x => { x.boomDamage = damage; x.endTime = 0.05f; x.boomWav = 10; });
         return b;
     }

@@ -21,8 +21,9 @@ public class CreateTests : Play
         Run("click SaveAndLoad ModelChange_Direct", "wait 0.1");
         Assert.True(On("UI_Score") && !On("Joystick"));
         Assert.Equal(1, Time.timeScale);
-        Run("click SaveAndLoad TalkingBox_Confirm_ModelChange");
+        Run("click SaveAndLoad TalkingBox_Confirm_ModelChange", "wait 0.1");
         Assert.True(GC.createModel && !On("Editor_TalkingBox"));
+        Assert.Equal(0, Time.timeScale);
         Run("click SaveAndLoad TalkingBox_Confirm_ModelChange");
         Assert.True(On("Confirm_ModelChange"));
     }

@@ -120,13 +120,12 @@ namespace UnityEngine
     }
 
     public class SpringJoint2D : Behaviour { }
-    public class Collider2D : Behaviour { public bool isTrigger; }
-    public class CircleCollider2D : Collider2D { public float radius = 0.5f; }
+    public class Collider2D : Behaviour { }
+    public class CircleCollider2D : Collider2D { }
 
     public class Collision2D
     {
         public Vector2 relativeVelocity;
-        public GameObject gameObject;
     }
 
     public class LineRenderer : Behaviour
