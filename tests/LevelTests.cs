@@ -202,8 +202,8 @@ public class LevelTests : Play
         Assert.False(On("BigMouth") || On("DuskDragon"));
         Assert.Equal(1500 + 2000, GC.score);
         Start("Level03");
-        Run("hit BOSS 400");
-        Assert.False(On("BOSS"));
+        Run("hit BOSS 400", "hit Nian 100");
+        Assert.False(On("BOSS") || On("Nian"));
         Assert.Equal(3000, GC.score);
     }
 
