@@ -66,13 +66,12 @@ public static class Scenes
         Add<SoundManager>(g);
     }
 
-    static GameObject Camera(bool follow)
+    static void Camera(bool follow)
     {
         var g = Obj("Main Camera", tag: "MainCamera");
         g.transform.position = new Vector3(0, 0, -10);
         Add<Camera>(g);
         if (follow) Add<CameraFollow>(g, f => { f.min = new Vector3(-10, -2); f.max = new Vector3(10, 5); f.smoothing = 5; });
-        return g;
     }
 
     static void Sling()
