@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text;
+using Spine.Unity;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -52,6 +53,7 @@ public static class Host
         GameObject.Find(name) ?? throw new ArgumentException("no active object named " + name);
 
     static float F(string s) => float.Parse(s, Inv);
+    static string P(Vector2 v) => string.Format(Inv, "({0:0.##}, {1:0.##})", v.x, v.y);
 
     /// <summary>Runs one typed command and returns what it prints.</summary>
     public static string Run(string line)
@@ -101,9 +103,11 @@ public static class Host
                     Frames(0);
                     break;
                 case "touch":
-                    var trigger = Find(a[1]);
+                    Find(a[1]);
                     var other = Find(a[2]).GetComponent<Collider2D>() ?? throw new ArgumentException(a[2] + " has no collider");
-                    if (trigger.GetComponent<Collider2D>() is Collider2D own && own.enabled) trigger.SendMessage("OnTriggerEnter2D", other);
+                    // as physics would: the active object of that name whose trigger is on
+                    EngineHost.SceneObjects.FirstOrDefault(g => g.name == a[1] && g.activeInHierarchy && g.GetComponent<Collider2D>()?.enabled == true)
+                        ?.SendMessage("OnTriggerEnter2D", other);
                     Frames(0);
                     break;
                 default: return "unknown command: " + a[0];
@@ -132,6 +136,11 @@ public static class Host
             if (g.GetComponent<InputField>() is InputField f) sb.Append(" text=\"" + f.text + "\"");
             if (g.GetComponent<Image>() is Image i) sb.Append(string.Format(Inv, " fill={0:0.##}", i.fillAmount));
             if (g.GetComponent<SpriteRenderer>() is SpriteRenderer r && r.sprite != null) sb.Append(" sprite=" + r.sprite.name);
+            if (g.GetComponent<SkeletonAnimation>()?.AnimationState.GetCurrent(0) is Spine.TrackEntry e) sb.Append(" anim=" + e.Animation.Name);
+            if (g.GetComponent<Camera>() is Camera c) sb.Append(string.Format(Inv, " size={0:0.##}", c.orthographicSize));
+            if (g.GetComponent<LineRenderer>() is LineRenderer l && l.enabled) sb.Append(" line=" + P(l.start) + "-" + P(l.end));
+            if (g.GetComponent<Rigidbody2D>() is Rigidbody2D b && (Vector3)b.velocity != Vector3.zero) sb.Append(" v=" + P(b.velocity));
+            if (g.transform.localScale is var s && (s.x != 1 || s.y != 1)) sb.Append(" scale=" + P(s));
             sb.AppendLine();
         }
         sb.AppendLine("sounds: " + string.Join(" ", EngineHost.Played));

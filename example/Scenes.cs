@@ -16,6 +16,15 @@ public static class Scenes
 
     class Effects { public GameObject boom, explode, smoke, score; }
 
+    // An effect's blank placeholder animation (1 s): at its end it calls its event, as the clip's animation event does.
+    class EffectAnimation : MonoBehaviour
+    {
+        public float length = 1;
+        public string endEvent = "destroying";
+        float played;
+        void Update() { if ((played += Time.deltaTime) >= length) gameObject.SendMessage(endEvent); }
+    }
+
     public static void Register()
     {
         EngineHost.Scenes["MainMenu"] = MainMenu;
@@ -54,6 +63,7 @@ public static class Scenes
         {
             var g = Obj(name);
             Add<EffectDelet>(g);
+            Add<EffectAnimation>(g);
             return EngineHost.Prefab(g);
         }
         return new Effects { boom = Effect("Boom"), explode = Effect("Explode"), smoke = Effect("Smoke"), score = Effect("ScoreEffect") };

@@ -129,16 +129,16 @@ public class LevelTests : Play
     [Fact]
     public void BlastHurtsAndPushesFromItsCentreOnlyWhileOn()
     {
-        Start("Level03");
+        Start("Level02");   // the Banger_Item's own BoomCollider, still off, stands too
         Launch("Banger(Clone)");
-        var boss = C<BasicData>("BOSS");
-        Run("put Banger(Clone) 4 -2.5");
+        var bigMouth = C<BasicData>("BigMouth");
+        Run("put Banger(Clone) 2 -3");
         while (!EngineHost.Played.Contains("Boom")) Run("wait 0.016");
-        Run("touch BoomCollider BOSS");
-        Assert.Equal(200, boss.HP);
-        Assert.Equal(new Vector3(10, 0, 0), (Vector3)boss.GetComponent<Rigidbody2D>().velocity);
-        Run("wait 0.05", "touch BoomCollider BOSS");
-        Assert.Equal(200, boss.HP);
+        Run("touch BoomCollider BigMouth");
+        Assert.Equal(50, bigMouth.HP);
+        Assert.Equal(new Vector3(10, 0, 0), (Vector3)bigMouth.GetComponent<Rigidbody2D>().velocity);
+        Run("wait 0.05", "touch BoomCollider BigMouth");
+        Assert.Equal(50, bigMouth.HP);
     }
 
     [Fact]
@@ -332,7 +332,9 @@ public class LevelTests : Play
                 SoundManager.explode, SoundManager.fireworks_Fly, SoundManager.fireworks_Explode }.Select(c => c.name));
         Run("click GameController ChoiceC4");
         Assert.Equal("Button", Sounds());
-        Run("click Boom(Clone) destroying");
+        Run("wait 0.9");
+        Assert.True(On("Boom(Clone)"));
+        Run("wait 0.2");
         Assert.False(On("Boom(Clone)"));
     }
 }
