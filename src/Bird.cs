@@ -61,6 +61,10 @@ public class Bird : MonoBehaviour
     //按下左键
     private void OnMouseDown()
     {
+        // A bird that has left the sling can no longer be dragged.
+        if (isflying)
+            return;
+
         isClick = true;
         rg.isKinematic = true;
     }
@@ -68,6 +72,9 @@ public class Bird : MonoBehaviour
     //松开左键
     private void OnMouseUp()
     {
+        if (isflying)
+            return;
+
         isClick = false;
         // The body turns dynamic so the spring pulls it for 0.1 s before Fly cuts the joint.
         rg.isKinematic = false;

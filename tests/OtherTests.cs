@@ -14,7 +14,8 @@ public class OtherTests : Play
         Assert.False(second.GetComponent<Bird>().enabled || second.GetComponent<SpringJoint2D>().enabled);
         Run("press Bird1 -6 -1", "drag -12 -1");
         Assert.Equal(new Vector3(-9, -1, 0), O("Bird1").transform.position);
-        Run("release Bird1", "wait 0.2", "put Bird1 5 0", "wait 4.8");
+        // a bird in flight does not follow the mouse
+        Run("release Bird1", "wait 0.2", "put Bird1 5 0", "press Bird1 5 0", "drag -8 -2", "release Bird1", "wait 4.8");
         Assert.True(On("Bird1"));
         Run("wait 0.2");
         Assert.False(On("Bird1"));
