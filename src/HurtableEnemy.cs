@@ -67,11 +67,11 @@ public class HurtableEnemy : MonoBehaviour
     {
         if(HP<HP_StateA)
         {
-            if(HP >= HP_StateB)
+            if(HP > 0 && HP >= HP_StateB)
             {
                 SetCharacterState("sit_Hurt01");
             }
-            else if(HP >= HP_StateC)
+            else if(HP > 0 && HP >= HP_StateC)
             {
                 SetCharacterState("sit_Hurt02");
             }

@@ -48,11 +48,11 @@ public class Item : MonoBehaviour
     {
         if(HP < HP_StateA)
         {
-            if (HP >= HP_StateB)
+            if (HP > 0 && HP >= HP_StateB)
             {
                 render.sprite = stateB;
             }
-            else if (HP >= HP_StateC)
+            else if (HP > 0 && HP >= HP_StateC)
             {
                 render.sprite = stateC;
             }

@@ -172,6 +172,11 @@ public class LevelTests : Play
         Run("hit Xi 20");
         Assert.True(xi == null && On("ScoreEffect(Clone)"));
         Assert.Equal(1000, GC.score);
+        // with 3 HP or less the lower thirds are 0, and 0 HP still kills
+        Start("CreateModel");
+        C<SaveAndLoad>("SaveAndLoad").Xi.GetComponent<BasicData>().HP = 2;
+        Run("click SaveAndLoad Create_Xi", "hit Xi(Clone) 50");
+        Assert.False(On("Xi(Clone)"));
     }
 
     [Fact]
@@ -188,6 +193,10 @@ public class LevelTests : Play
         Run("hit Wood_Box 16");
         Assert.True(box == null);
         Assert.Equal(100, GC.score);
+        Start("CreateModel");
+        C<SaveAndLoad>("SaveAndLoad").Wood_Box.GetComponent<BasicData>().HP = 3;
+        Run("click SaveAndLoad Create_Wood_Box", "hit Wood_Box(Clone) 50");
+        Assert.False(On("Wood_Box(Clone)"));
     }
 
     [Fact]
