@@ -327,7 +327,7 @@ public class SaveAndLoad : MonoBehaviour
                 //r为顺时针角度：CreateScence按Euler(0, 0, -r)还原
                 float rotation = (360 - gameObject.transform.rotation.eulerAngles.z) % 360;
                 string tag = gameObject.tag;
-                saveString.Append(string.Format("name={0},x={1},y={2},r={3},tag={4};", name, position.x, position.y, rotation, tag));
+                saveString.Append(string.Format(System.Globalization.CultureInfo.InvariantCulture, "name={0},x={1},y={2},r={3},tag={4};", name, position.x, position.y, rotation, tag));
             }
         }
 
@@ -386,10 +386,10 @@ public class SaveAndLoad : MonoBehaviour
 
             //转换数值
             string name = properties[0].Substring(properties[0].IndexOf("=") + 1);
-            float positionX = float.Parse(properties[1].Substring(properties[1].IndexOf("=") + 1));
-            float positionY = float.Parse(properties[2].Substring(properties[2].IndexOf("=") + 1));
+            float positionX = float.Parse(properties[1].Substring(properties[1].IndexOf("=") + 1), System.Globalization.CultureInfo.InvariantCulture);
+            float positionY = float.Parse(properties[2].Substring(properties[2].IndexOf("=") + 1), System.Globalization.CultureInfo.InvariantCulture);
             float positionZ = 0;
-            float rotation = float.Parse(properties[3].Substring(properties[3].IndexOf("=") + 1));
+            float rotation = float.Parse(properties[3].Substring(properties[3].IndexOf("=") + 1), System.Globalization.CultureInfo.InvariantCulture);
             string tag = properties[4].Substring(properties[4].IndexOf("=") + 1);
 
             //物体创造

@@ -202,16 +202,18 @@ public class CreateTests : Play
     [Fact]
     public void SavedLayoutComesBackTheSame()
     {
+        // also where the decimal separator is a comma
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
         Start("CreateModel");
-        Run("click SaveAndLoad Create_Nian", "click SaveAndLoad Create_DuskDragon", "press DuskDragon(Clone) 0 0", "drag 4 -1",
+        Run("click SaveAndLoad Create_Nian", "click SaveAndLoad Create_DuskDragon", "press DuskDragon(Clone) 0 0", "drag 4.5 -1",
             "release DuskDragon(Clone)", "click SaveAndLoad ChoseObject_Rotate", "click SaveAndLoad ChoseObject_SetAlly",
             "click SaveAndLoad TalkingBox_BangerNum", "type C4Num 4", "click SaveAndLoad BangerNumSetting",
             "click SaveAndLoad Button_Save_CreateScence02");
         string saved = PlayerPrefs.GetString("CreateScence02");
-        Assert.Contains("name=DuskDragon,x=4,y=-1,", saved);
+        Assert.Contains("name=DuskDragon,x=4.5,y=-1,", saved);
         Run("click SaveAndLoad Button_ToMainMenu", "click MainMenu_GameController Enter_CreateScence02");
         var dragon = O("DuskDragon(Clone)");
-        Assert.Equal(new Vector3(4, -1, 0), dragon.transform.position);
+        Assert.Equal(new Vector3(4.5f, -1, 0), dragon.transform.position);
         Assert.Equal(270, dragon.transform.rotation.eulerAngles.z, 3);
         Assert.Equal("Item", dragon.tag);
         Assert.Equal("Player", O("Nian(Clone)").tag);
