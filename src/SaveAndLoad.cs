@@ -1047,9 +1047,9 @@ public class SaveAndLoad : MonoBehaviour
 
     public void BangerNumSetting()
     {
-        GameObject.Find("GameController").GetComponent<GameController>().bangerNum = System.Convert.ToInt32(BangerNum.text);
-        GameObject.Find("GameController").GetComponent<GameController>().fireworksNum = System.Convert.ToInt32(FireworksNum.text);
-        GameObject.Find("GameController").GetComponent<GameController>().c4Num = System.Convert.ToInt32(C4Num.text);
+        int.TryParse(BangerNum.text, out GameObject.Find("GameController").GetComponent<GameController>().bangerNum);
+        int.TryParse(FireworksNum.text, out GameObject.Find("GameController").GetComponent<GameController>().fireworksNum);
+        int.TryParse(C4Num.text, out GameObject.Find("GameController").GetComponent<GameController>().c4Num);
 
         //开启/关闭当前对话框和背景界面
         TalkingBox.SetActive(false);
