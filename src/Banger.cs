@@ -116,12 +116,14 @@ public class Banger : MonoBehaviour
         isClick = false;
         // The body turns dynamic so the spring pulls it for 0.1 s before Fly cuts the joint.
         rg.isKinematic = false;
+        // A second release before Fly has run is the same shot.
+        bool released = IsInvoking("Fly");
         Invoke("Fly", 0.1f);
         fireBanger.SetActive(true);//激活火花特效
 
         // A shot in the air can still be clicked, but only the first release uses ammo and clears
         // hasBanger.
-        if (!flying)
+        if (!flying && !released)
         {
             //音效部分
             SoundManager.SpringFlyingPlay();

@@ -109,10 +109,12 @@ public class C4 : MonoBehaviour
         isClick = false;
         // The body turns dynamic so the spring pulls it for 0.1 s before Fly cuts the joint.
         rg.isKinematic = false;
+        // A second release before Fly has run is the same shot.
+        bool released = IsInvoking("Fly");
         Invoke("Fly", 0.1f);
 
         // Only the first release of a shot uses a C4 and clears hasBanger.
-        if (!flying)
+        if (!flying && !released)
         {
             //音效部分
             SoundManager.SpringFlyingPlay();

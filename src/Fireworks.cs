@@ -114,12 +114,14 @@ public class Fireworks : MonoBehaviour
         isClick = false;
         rg.isKinematic = false;
 
+        // A second release before Fly has run is the same shot.
+        bool released = IsInvoking("Fly");
         Invoke("Fly", 0.1f);
 
         fireBanger.SetActive(true);
 
         //备注：记录烟花发送   ↘↘↘↘
-        if (flying == false)
+        if (flying == false && released == false)
         {
             //游戏管理器扣除，物件存在判断
             SoundManager.SpringFlyingPlay();

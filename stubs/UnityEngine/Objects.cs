@@ -103,6 +103,8 @@ namespace UnityEngine
         public void Invoke(string methodName, float time) =>
             EngineHost.invokes.Add(new EngineHost.Timed { owner = this, method = methodName, due = Time.time + time });
 
+        public bool IsInvoking(string methodName) => EngineHost.invokes.Exists(i => i.owner == this && i.method == methodName);
+
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             var c = new Coroutine { owner = this, routine = routine };
