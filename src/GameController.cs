@@ -376,12 +376,12 @@ public class GameController : MonoBehaviour
     {
         if(score_Current < score)
         {
-            score_Current = score_Current + 10;
+            score_Current = Mathf.Min(score_Current + 10, score);
         }
 
         if (score_Current > score)
         {
-            score_Current = score_Current - 10;
+            score_Current = Mathf.Max(score_Current - 10, score);
         }
             
     }
