@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 22-35: the level editor and the custom levels.
+// The level editor and the custom levels.
 public class CreateTests : Play
 {
     static SaveAndLoad Editor => C<SaveAndLoad>("SaveAndLoad");

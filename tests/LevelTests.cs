@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 6-21: playing a level.
+// Playing a level.
 public class LevelTests : Play
 {
     static Vector3 At(string name) => O(name).transform.position;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 1-5: the main menu and its level buttons.
+// The main menu and its level buttons.
 public class MenuTests : Play
 {
     [Fact]

@@ -3,7 +3,7 @@ using Spine.Unity;
 using UnityEngine;
 using Xunit;
 
-// Jobs 36-38: the birds with their GameManager, SpineBasic and test.
+// The birds with their GameManager, SpineBasic and test.
 public class OtherTests : Play
 {
     [Fact]
